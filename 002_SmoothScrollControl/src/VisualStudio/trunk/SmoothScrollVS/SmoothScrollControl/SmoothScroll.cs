@@ -1144,7 +1144,7 @@ namespace SmoothScrollControl
 
                 myBackBuffer = new Bitmap(this.ClientRectangle.Width,
                                           this.ClientRectangle.Height,
-                                          System.Drawing.Imaging.PixelFormat.Format16bppRgb565);
+                                          System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                 myBackBufferGraphics = Graphics.FromImage(myBackBuffer);
             }
         }

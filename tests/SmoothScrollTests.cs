@@ -1,0 +1,141 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using NUnit.Framework;
+using SmoothScrollControl;
+
+namespace Tests
+{
+	[TestFixture]
+	public class SmoothScrollTests
+	{
+		private Form form;
+		private SmoothScroll wheel;
+
+		[SetUp]
+		public void ShowWheel()
+		{
+			// a wheel as EggTimer sets up its minutes and seconds
+			wheel = new SmoothScroll();
+			wheel.Size = new Size(220, 260);
+			wheel.ListType = SmoothScroll.ScrollListType.Integer;
+			wheel.MaxValue = 60;
+			wheel.MinValue = 0;
+			wheel.CurrentIndex = 0;
+			form = new Form();
+			form.Controls.Add(wheel);
+			form.Show();
+			Application.DoEvents();
+		}
+
+		[TearDown]
+		public void CloseWheel()
+		{
+			form.Dispose();
+		}
+
+		private static void Mouse(SmoothScroll control, string handler, int y)
+		{
+			typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, y, 0) });
+			control.Update();
+			Application.DoEvents();
+		}
+
+		/// <summary>Runs a scroll and pumps the message loop until ScrollComplete, on the scroll's own thread.</summary>
+		private int ScrollUntilComplete(ThreadStart scroll)
+		{
+			int completedAt = -1;
+			Thread completedOn = null;
+			wheel.ScrollComplete += delegate(object sender, int position)
+			{
+				completedAt = position;
+				completedOn = Thread.CurrentThread;
+			};
+			scroll();
+			DateTime end = DateTime.Now.AddSeconds(20);
+			while (completedOn == null && DateTime.Now < end)
+			{
+				Application.DoEvents();
+				Thread.Sleep(5);
+			}
+			Assert.IsNotNull(completedOn, "ScrollComplete was not raised");
+			Assert.AreNotSame(Thread.CurrentThread, completedOn);
+			Assert.AreEqual(wheel.CurrentIndex, completedAt);
+			return completedAt;
+		}
+
+		[Test]
+		public void NumericWheelWrapsAroundBothWays()
+		{
+			wheel.ScrollDownOne();
+			Assert.AreEqual(59, wheel.CurrentIndex);
+			Assert.AreEqual("59", wheel.GetList()[wheel.CurrentIndex]);
+			wheel.ScrollUpOne();
+			Assert.AreEqual(0, wheel.CurrentIndex);
+		}
+
+		[Test]
+		public void CustomListAddsAndRemovesItems()
+		{
+			wheel.MaxValue = 3;
+			wheel.ListType = SmoothScroll.ScrollListType.ListBox;
+			wheel.AddListItem("soft");
+			wheel.AddListItem("medium");
+			wheel.AddListItem("hard");
+			Assert.IsTrue(wheel.Contains("medium"));
+			wheel.RemoveListItem("medium");
+			Assert.IsFalse(wheel.Contains("medium"));
+			CollectionAssert.AreEqual(new string[] { "soft", "hard" }, wheel.GetList());
+		}
+
+		[Test]
+		public void ScrollToMovesOnItsOwnThreadAndCompletes()
+		{
+			int stop = ScrollUntilComplete(delegate { wheel.ScrollTo(10); });
+			Assert.That(stop, Is.InRange(9, 12));
+		}
+
+		[Test]
+		public void TimedScrollMovesOnItsOwnThreadAndCompletes()
+		{
+			Assert.AreNotEqual(0, ScrollUntilComplete(delegate { wheel.Scroll(1, 1); }));
+		}
+
+		[Test]
+		public void DraggingUpMovesToLaterIndexes()
+		{
+			Mouse(wheel, "OnMouseDown", 200);
+			for (int y = 196; y >= 60; y -= 4)
+			{
+				Mouse(wheel, "OnMouseMove", y);
+			}
+			Mouse(wheel, "OnMouseUp", 60);
+			Assert.That(wheel.CurrentIndex, Is.GreaterThan(0));
+		}
+
+		[Test]
+		public void IndexAndRangeOutsideTheirBoundsAreRefused()
+		{
+			Assert.Throws<Exception>(delegate { wheel.CurrentIndex = -1; });
+			Assert.Throws<Exception>(delegate { wheel.CurrentIndex = 60; });
+			Assert.Throws<Exception>(delegate { wheel.MinValue = 60; });
+			wheel.MaxValue = 0;
+			Assert.AreEqual(60, wheel.MaxValue);
+		}
+
+		[Test]
+		public void PaintsItsGradientFromTheTop()
+		{
+			wheel.GradientStart = Color.Red;
+			using (Bitmap picture = new Bitmap(wheel.Width, wheel.Height))
+			{
+				wheel.DrawToBitmap(picture, new Rectangle(0, 0, wheel.Width, wheel.Height));
+				Color top = picture.GetPixel(6, 0);
+				Assert.That(top.R, Is.EqualTo(255).Within(8));
+				Assert.That(top.G + top.B, Is.LessThan(16));
+			}
+		}
+	}
+}
