@@ -87,7 +87,7 @@ namespace EggTimer
 			this.Seconds.GradientStart = System.Drawing.Color.Black;
 			this.Seconds.LastScroll = SmoothScroll.TypeOfScroll.None;
 			this.Seconds.Layout = SmoothScroll.ControlLayout.Horizontal;
-			this.Seconds.ListType = SmoothScroll.ScrollListType.Numeric;
+			this.Seconds.ListType = SmoothScroll.ScrollListType.Integer;
 			this.Seconds.Location = new System.Drawing.Point(246, 344);
 			this.Seconds.LoopAround = true;
 			this.Seconds.MaxValue = 60;
@@ -114,7 +114,7 @@ namespace EggTimer
 			this.Minutes.GradientStart = System.Drawing.Color.Black;
 			this.Minutes.LastScroll = SmoothScroll.TypeOfScroll.None;
 			this.Minutes.Layout = SmoothScroll.ControlLayout.Horizontal;
-			this.Minutes.ListType = SmoothScroll.ScrollListType.Numeric;
+			this.Minutes.ListType = SmoothScroll.ScrollListType.Integer;
 			this.Minutes.Location = new System.Drawing.Point(16, 344);
 			this.Minutes.LoopAround = true;
 			this.Minutes.MaxValue = 60;
@@ -341,7 +341,7 @@ namespace EggTimer
 
 
 			// Battery Timeout settings.
-			RegistryKey key = Registry.CurrentUser.OpenSubKey("\\ControlPanel\\backlight", true);
+			RegistryKey key = Registry.CurrentUser.OpenSubKey("ControlPanel\\backlight", true);
 			batteryTimeout = Convert.ToInt32(key.GetValue("BatteryTimeout"));            
 		}
 		#endregion

@@ -551,7 +551,11 @@ namespace SmoothScrollControl
             /// <summary>
             /// User scrolls control
             /// </summary>
-            Manual = 1
+            Manual = 1,
+            /// <summary>
+            /// No scroll yet
+            /// </summary>
+            None = 2
         }
         /// <summary>
         /// The Alignment of the text displayed on screen
@@ -577,7 +581,11 @@ namespace SmoothScrollControl
             /// <summary>
             /// Align Right Center
             /// </summary>
-            RightCenter = 4
+            RightCenter = 4,
+            /// <summary>
+            /// Overlay at the bottom (drawn centered)
+            /// </summary>
+            OverlayBottom = 5
         }
 
         /// <summary>
