@@ -93,8 +93,9 @@ namespace Tests
 		[Test]
 		public void ScrollToMovesOnItsOwnThreadAndCompletes()
 		{
-			int stop = ScrollUntilComplete(delegate { wheel.ScrollTo(10); });
-			Assert.That(stop, Is.InRange(9, 12));
+			// ScrollTo's deceleration is tuned to items of about 70 px (the height / 5)
+			wheel.Size = new Size(220, 350);
+			Assert.AreEqual(10, ScrollUntilComplete(delegate { wheel.ScrollTo(10); }));
 		}
 
 		[Test]

@@ -16,7 +16,7 @@ namespace SmoothScrollExample
 
         public Example()
         {
-            eggList.Size = new Size(200, 250);
+            eggList.Size = new Size(200, 350);
             eggList.MaxValue = Eggs.Length;
             eggList.ListType = SmoothScroll.ScrollListType.ListBox;
             foreach (string egg in Eggs)
@@ -33,6 +33,7 @@ namespace SmoothScrollExample
                 BeginInvoke(new MethodInvoker(Close));
             };
             Controls.Add(eggList);
+            ClientSize = eggList.Size;
             Shown += delegate { eggList.ScrollTo(3); };
         }
 
