@@ -101,7 +101,11 @@ namespace Tests
 		[Test]
 		public void TimedScrollMovesOnItsOwnThreadAndCompletes()
 		{
-			Assert.AreNotEqual(0, ScrollUntilComplete(delegate { wheel.Scroll(1, 1); }));
+			// a one-second spin passes about as many items as the wheel holds, so where it stops says nothing
+			int changes = 0;
+			wheel.IndexChanged += delegate { changes++; };
+			ScrollUntilComplete(delegate { wheel.Scroll(1, 1); });
+			Assert.That(changes, Is.GreaterThan(0));
 		}
 
 		[Test]
