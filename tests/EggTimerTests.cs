@@ -46,6 +46,11 @@ namespace Tests
 			typeof(Control).GetMethod("OnClick", Private).Invoke(Field<Control>(button), new object[] { EventArgs.Empty });
 		}
 
+		private static void Mouse(Control control, string handler, MouseButtons button, int x)
+		{
+			typeof(Control).GetMethod(handler, Private).Invoke(control, new object[] { new MouseEventArgs(button, 1, x, 5, 0) });
+		}
+
 		/// <summary>Whether the image is the flat placeholder of that entry of Properties.Resources.</summary>
 		private static bool Shows(Image image, string resource)
 		{
@@ -113,6 +118,37 @@ namespace Tests
 			Assert.IsTrue(Shows(tick.ImageMouseDown, "chkUncheckedDown"));
 			tick.Checked = true;
 			Assert.IsTrue(Shows(tick.ImageMouseDown, "chkCheckedDown"));
+			form.Show();
+			Mouse(tick, "OnMouseDown", MouseButtons.Left, 5);
+			Mouse(tick, "OnMouseUp", MouseButtons.Left, -5);
+			Assert.IsTrue(tick.Checked, "released outside the box");
+			Mouse(tick, "OnMouseUp", MouseButtons.Right, 5);
+			Assert.IsTrue(tick.Checked, "released the right button");
+			Mouse(tick, "OnMouseUp", MouseButtons.Left, 5);
+			Assert.IsFalse(tick.Checked);
+		}
+
+		[Test]
+		public void PressedButtonAndTickBoxWithoutADownImageShowTheirOwnImage()
+		{
+			form.Show();
+			CALMENO.ImageButton exit = Field<CALMENO.ImageButton>("btnExit");
+			exit.DownImage = null;
+			Mouse(exit, "OnMouseDown", MouseButtons.Left, 5);
+			Assert.IsTrue(Shows((Image)typeof(CALMENO.ImageButton).GetField("myBackBuffer", Private).GetValue(exit), "btnExit"));
+			CALMENO.ImageCheckBox tick = Field<CALMENO.ImageCheckBox>("chkTick");
+			tick.ImageMouseDown = null;
+			Mouse(tick, "OnMouseDown", MouseButtons.Left, 5);
+			Assert.IsTrue(Shows((Image)typeof(CALMENO.ImageCheckBox).GetField("myBackBuffer", Private).GetValue(tick), "chkChecked"));
+		}
+
+		[Test]
+		public void ButtonsAndTickBoxCanBeSizedToNothing()
+		{
+			Field<Control>("btnStartStop").Size = Size.Empty;
+			Field<Control>("chkTick").Size = Size.Empty;
+			form.Show();
+			form.Refresh();
 		}
 
 		[Test]
@@ -133,6 +169,13 @@ namespace Tests
 			Application.DoEvents();
 			Click("btnExit");
 			Assert.IsTrue(form.IsDisposed);
+		}
+
+		[Test]
+		public void OpensWithoutTheBacklightSetting()
+		{
+			Registry.CurrentUser.DeleteSubKeyTree("ControlPanel\\backlight");
+			new EggTimer.EggTimer().Dispose();
 		}
 	}
 }

@@ -162,7 +162,7 @@ namespace CALMENO
                 myBackBuffer.Height != ClientRectangle.Height)
             {
                 DisposeBackBuffer();
-                myBackBuffer = new Bitmap(ClientRectangle.Width, ClientRectangle.Height, PixelFormat.Format24bppRgb);
+                myBackBuffer = new Bitmap(Math.Max(1, ClientRectangle.Width), Math.Max(1, ClientRectangle.Height), PixelFormat.Format24bppRgb);
                 myBackBufferGraphics = Graphics.FromImage(myBackBuffer);
             }
         }
@@ -201,8 +201,8 @@ namespace CALMENO
             // Decide which Image to use
             Image imageToUse = null;
 
-            // Check to see if we have an Image assigned, and are not pressed
-            if (m_Up_Image != null && !pressed)
+            // Check to see if we have an Image assigned, it is also used while pressed if there is no down image
+            if (m_Up_Image != null)
             {
                 imageToUse = m_Up_Image;
             }

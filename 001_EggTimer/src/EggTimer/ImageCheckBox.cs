@@ -135,7 +135,7 @@ namespace CALMENO
                 myBackBuffer.Height != ClientRectangle.Height)
             {
                 DisposeBackBuffer();
-                myBackBuffer = new Bitmap(ClientRectangle.Width, ClientRectangle.Height, PixelFormat.Format24bppRgb);
+                myBackBuffer = new Bitmap(Math.Max(1, ClientRectangle.Width), Math.Max(1, ClientRectangle.Height), PixelFormat.Format24bppRgb);
                 myBackBufferGraphics = Graphics.FromImage(myBackBuffer);
             }
         }
@@ -175,12 +175,12 @@ namespace CALMENO
             // Decide which Image to use
             Image imageToUse = null;
 
-            if (m_Image_Unchecked != null && !pressed && !Checked)
+            if (m_Image_Unchecked != null && !Checked)
             {
          		imageToUse = m_Image_Unchecked;
             }
 
-            if (m_Image_Checked != null && !pressed && Checked)
+            if (m_Image_Checked != null && Checked)
             {
                 imageToUse = m_Image_Checked;
             }
@@ -248,8 +248,9 @@ namespace CALMENO
 		{
 			// Release the mouse capture
 			Capture = false;
-			// Toggle 'checked'
-			Checked = ! Checked;
+			// Toggle 'checked' when the left button is released over the box
+			if (e.Button == MouseButtons.Left && ClientRectangle.Contains(e.X, e.Y))
+				Checked = ! Checked;
 			// Redraw button in normal position
 			DrawControl (false);
 

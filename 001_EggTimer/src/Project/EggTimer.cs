@@ -342,7 +342,8 @@ namespace EggTimer
 
 			// Battery Timeout settings.
 			RegistryKey key = Registry.CurrentUser.OpenSubKey("ControlPanel\\backlight", true);
-			batteryTimeout = Convert.ToInt32(key.GetValue("BatteryTimeout"));            
+			if (key != null)
+				batteryTimeout = Convert.ToInt32(key.GetValue("BatteryTimeout"));            
 		}
 		#endregion
 
@@ -433,8 +434,8 @@ namespace EggTimer
 				{
 					gl.VertexPointer(2, 0x1406 /*GL_FLOAT*/, 0, (IntPtr)pVertices);
 					gl.TexCoordPointer(2, 0x1406 /*GL_FLOAT*/, 0, (IntPtr)pTexCoords);
+					gl.DrawArrays(0x0005 /*GL_TRIANGLE_STRIP*/, 0, 4);
 				}
-				gl.DrawArrays(0x0005 /*GL_TRIANGLE_STRIP*/, 0, 4);
 			gl.PopMatrix();
 
 			// The Dial
@@ -448,8 +449,8 @@ namespace EggTimer
 				{
 					gl.VertexPointer(2, 0x1406 /*GL_FLOAT*/, 0, (IntPtr)pVertices);
 					gl.TexCoordPointer(2, 0x1406 /*GL_FLOAT*/, 0, (IntPtr)pTexCoords);
+					gl.DrawArrays(0x0005 /*GL_TRIANGLE_STRIP*/, 0, 4);
 				}
-				gl.DrawArrays(0x0005 /*GL_TRIANGLE_STRIP*/, 0, 4);
 			gl.PopMatrix();
 			
 

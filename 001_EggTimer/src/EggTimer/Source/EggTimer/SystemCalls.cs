@@ -75,7 +75,7 @@ namespace EggTimer
 			info.LedNum = 1;
 			info.OffOnBlink = (state ? 1 : 0);
 
-			SystemCalls.NLedSetDevice(1, ref info);
+			SystemCalls.NLedSetDevice(2 /*NLED_SETTINGS_INFO_ID*/, ref info);
 		}
 
 		public static void StopVibrate()
