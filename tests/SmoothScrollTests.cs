@@ -43,7 +43,7 @@ namespace Tests
 			Application.DoEvents();
 		}
 
-		/// <summary>Runs a scroll and pumps the message loop until ScrollComplete, on the scroll's own thread.</summary>
+		/// <summary>Runs a scroll and pumps the message loop until ScrollComplete, raised on this, the control's thread.</summary>
 		private int ScrollUntilComplete(ThreadStart scroll)
 		{
 			int completedAt = -1;
@@ -61,7 +61,7 @@ namespace Tests
 				Thread.Sleep(5);
 			}
 			Assert.IsNotNull(completedOn, "ScrollComplete was not raised");
-			Assert.AreNotSame(Thread.CurrentThread, completedOn);
+			Assert.AreSame(Thread.CurrentThread, completedOn);
 			Assert.AreEqual(wheel.CurrentIndex, completedAt);
 			return completedAt;
 		}
@@ -74,6 +74,10 @@ namespace Tests
 			Assert.AreEqual("59", wheel.GetList()[wheel.CurrentIndex]);
 			wheel.ScrollUpOne();
 			Assert.AreEqual(0, wheel.CurrentIndex);
+			// a list from 5 holds fewer items than MaxValue, its index is still counted from 0
+			wheel.MinValue = 5;
+			wheel.ScrollUpOne();
+			Assert.AreEqual("6", wheel.GetList()[wheel.CurrentIndex]);
 		}
 
 		[Test]
@@ -88,6 +92,10 @@ namespace Tests
 			wheel.RemoveListItem("medium");
 			Assert.IsFalse(wheel.Contains("medium"));
 			CollectionAssert.AreEqual(new string[] { "soft", "hard" }, wheel.GetList());
+			wheel.ScrollDownOne();
+			Assert.AreEqual("hard", wheel.GetList()[wheel.CurrentIndex]);
+			wheel.MaxValue = 2;
+			CollectionAssert.AreEqual(new string[] { "soft", "hard" }, wheel.GetList());
 		}
 
 		[Test]
@@ -95,7 +103,13 @@ namespace Tests
 		{
 			// ScrollTo's deceleration is tuned to items of about 70 px (the height / 5)
 			wheel.Size = new Size(220, 350);
+			// and a second wheel of another height beside it
+			form.Controls.Add(new SmoothScroll());
+			Assert.Throws<Exception>(delegate { wheel.ScrollTo(60); });
 			Assert.AreEqual(10, ScrollUntilComplete(delegate { wheel.ScrollTo(10); }));
+			// back to index 0 of a wheel counting from 1, as the control does by default
+			wheel.MinValue = 1;
+			ScrollUntilComplete(delegate { wheel.ScrollTo(0); });
 		}
 
 		[Test]
@@ -121,6 +135,28 @@ namespace Tests
 		}
 
 		[Test]
+		public void WheelThatDoesNotLoopShowsItsItemsAndStopsAtItsFirst()
+		{
+			object[] shown = (object[])typeof(SmoothScroll).GetField("NumberValues", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(wheel);
+			wheel.LoopAround = false;
+			Mouse(wheel, "OnMouseDown", 200);
+			for (int y = 196; y >= 60; y -= 4)
+			{
+				Mouse(wheel, "OnMouseMove", y);
+			}
+			Assert.That(wheel.CurrentIndex, Is.GreaterThan(0));
+			Assert.AreEqual(wheel.GetList()[wheel.CurrentIndex], shown[2]);
+			for (int y = 64; y <= 256; y += 4)
+			{
+				Mouse(wheel, "OnMouseMove", y);
+			}
+			Assert.AreEqual(0, wheel.CurrentIndex);
+			Assert.AreEqual("  ", shown[1]);
+			Mouse(wheel, "OnMouseUp", 256);
+			Assert.That(ScrollUntilComplete(delegate { wheel.ScrollTo(40); }), Is.GreaterThan(0));
+		}
+
+		[Test]
 		public void IndexAndRangeOutsideTheirBoundsAreRefused()
 		{
 			Assert.Throws<Exception>(delegate { wheel.CurrentIndex = -1; });
@@ -128,6 +164,8 @@ namespace Tests
 			Assert.Throws<Exception>(delegate { wheel.MinValue = 60; });
 			wheel.MaxValue = 0;
 			Assert.AreEqual(60, wheel.MaxValue);
+			wheel.MinValue = 5;
+			Assert.Throws<Exception>(delegate { wheel.CurrentIndex = 56; });
 		}
 
 		[Test]
@@ -140,6 +178,8 @@ namespace Tests
 				Color top = picture.GetPixel(6, 0);
 				Assert.That(top.R, Is.EqualTo(255).Within(8));
 				Assert.That(top.G + top.B, Is.LessThan(16));
+				// GradientHeight is 30 (%) of the height
+				Assert.That(picture.GetPixel(6, wheel.Height * 25 / 100).G, Is.LessThan(240));
 			}
 		}
 	}

@@ -15,7 +15,7 @@ namespace SmoothScrollControl
 
         #region Declares
 
-        private static float digitHeight = 30;
+        private float digitHeight = 30;
 
         /// <summary>
         /// Holds the top gradient image
@@ -134,7 +134,7 @@ namespace SmoothScrollControl
         private Color m_Bar_Grad_Begin = Color.Blue;
         private Color m_Grad_End = Color.White;
         private int m_gradient_height = 30;
-        private int m_bar_gradient_height = (int)digitHeight;
+        private int m_bar_gradient_height = 30;
         private int m_max_Value = 10;
         private int m_min_Value = 1;
         private int m_number_Index = 1;
@@ -279,7 +279,7 @@ namespace SmoothScrollControl
                 m_max_Value = value;
                 if(m_min_Value == 0 && m_ListType == ScrollListType.Integer)
                     populateList(MinValue, MaxValue + 1);
-                else
+                else if (m_ListType == ScrollListType.Integer)
                     populateList(MinValue, MaxValue);
                 doUpdate();
             }
@@ -304,7 +304,7 @@ namespace SmoothScrollControl
                 m_min_Value = value;
                 if (m_min_Value == 0 && m_ListType == ScrollListType.Integer)
                     populateList(MinValue, MaxValue + 1);
-                else
+                else if (m_ListType == ScrollListType.Integer)
                     populateList(MinValue, MaxValue);
                 doUpdate();
             }
@@ -322,13 +322,25 @@ namespace SmoothScrollControl
             get { return m_number_Index; }
             set
             {
-                if (value < 0 || value > MaxValue-1)
+                if (value < 0 || value > ItemCount-1)
                 {
-                    throw new Exception("Index must be less than MaxValue more than or equals to 0.");
+                    throw new Exception("Index must be less than MaxValue and the number of items, more than or equals to 0.");
                 }
                 m_number_Index = value;
                 doUpdate();
             }
+        }
+
+        #endregion
+
+        #region ItemCount
+
+        /// <summary>
+        /// Gets the number of positions on the wheel: MaxValue, or fewer if the list holds fewer items
+        /// </summary>
+        private int ItemCount
+        {
+            get { return Math.Min(m_max_Value, m_List.Count); }
         }
 
         #endregion
@@ -769,6 +781,10 @@ namespace SmoothScrollControl
         /// <param name="StopPosition"></param>
         public void ScrollTo(int StopPosition)
         {
+            if (StopPosition < 0 || StopPosition > ItemCount-1)
+            {
+                throw new Exception("Index must be less than MaxValue and the number of items, more than or equals to 0.");
+            }
             killThread();
             if (StopPosition == m_number_Index)
                 return;
@@ -776,7 +792,7 @@ namespace SmoothScrollControl
             int up, down;
             up = countMoves(StopPosition, 1);
             down = countMoves(StopPosition, -1);
-            if (up < down)
+            if (LoopAround ? up < down : StopPosition > m_number_Index)
             {
                 YDirection = DIRECTION_UP;
                 if (oldDirection != YDirection)
@@ -957,7 +973,7 @@ namespace SmoothScrollControl
                 _CrossThreadPaint();
                 mouseDown = false;
                 mThread = null;
-                ScrollComplete(this, m_number_Index);
+                this.Invoke(ScrollComplete, this, m_number_Index);
             }
             else
             {
@@ -986,15 +1002,15 @@ namespace SmoothScrollControl
                 temp += direction;
                 if (temp == end)
                     break;
-                if (temp >= m_max_Value)
+                if (temp >= ItemCount)
                 {
-                    temp = m_min_Value;
+                    temp = 0;
                 }
                 else
                 {
-                    if (temp <= m_min_Value)
+                    if (temp < 0)
                     {
-                        temp = m_max_Value;
+                        temp = ItemCount-1;
                     }
                 }
                 Application.DoEvents();
@@ -1049,7 +1065,7 @@ namespace SmoothScrollControl
             {
                 try
                 {
-                    topGradient = new Bitmap(Width, Height * (m_gradient_height / 100));
+                    topGradient = new Bitmap(Width, Height * m_gradient_height / 100);
                 }
                 catch
                 {
@@ -1067,7 +1083,7 @@ namespace SmoothScrollControl
             {
                 try
                 {
-                    BarGradient = new Bitmap(Width, ((Height / 100) * m_bar_gradient_height));
+                    BarGradient = new Bitmap(Width, (Height * m_bar_gradient_height / 100));
                 }
                 catch 
                 {
@@ -1372,6 +1388,17 @@ namespace SmoothScrollControl
                         }
                     }
                 }
+                if (!LoopAround)
+                {
+                    // Without looping the index stays on the list and nothing shows past its ends
+                    // (two spaces, as the drawing pads what it shows to two characters with zeros)
+                    m_number_Index = Math.Max(0, Math.Min(m_number_Index, ItemCount - 1));
+                    for (int k = -2; k <= 3; k++)
+                    {
+                        int item = m_number_Index + (YDirection == DIRECTION_DOWN && k == 3 ? -3 : k);
+                        NumberValues[k + 2] = (item >= 0 && item < ItemCount) ? m_List[item] : "  ";
+                    }
+                }
                 if (IndexChanged != null)
                 {
                     IndexChanged(this, m_number_Index);
@@ -1393,21 +1420,21 @@ namespace SmoothScrollControl
         /// <returns></returns>
         private int CheckRange(int index)
         {
-            if (index > m_max_Value-1 && index != m_max_Value-1)
+            if (index > ItemCount-1)
             {
-                if (m_number_Index > m_max_Value-1)
+                if (m_number_Index > ItemCount-1)
                 {
                     m_number_Index = 0;
                 }
-                return index - m_max_Value;
+                return index - ItemCount;
             }
-            else if (index < m_min_Value && index != 0)
+            else if (index < 0)
             {
                 if (m_number_Index < 0)
                 {
-                    m_number_Index = m_max_Value-1;
+                    m_number_Index = ItemCount-1;
                 }
-                return (m_max_Value - Math.Abs(index));
+                return (ItemCount - Math.Abs(index));
             }
             return index;
         }
