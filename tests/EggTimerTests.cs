@@ -143,10 +143,11 @@ namespace Tests
 		}
 
 		[Test]
-		public void ButtonsAndTickBoxCanBeSizedToNothing()
+		public void ControlsCanBeSizedToNothing()
 		{
 			Field<Control>("btnStartStop").Size = Size.Empty;
 			Field<Control>("chkTick").Size = Size.Empty;
+			Field<Control>("Minutes").Size = Size.Empty;
 			form.Show();
 			form.Refresh();
 		}

@@ -1058,7 +1058,7 @@ namespace SmoothScrollControl
                 background.Dispose();
                 background = null;
             }
-            background = new Bitmap(Width, Height);
+            background = new Bitmap(Math.Max(1, Width), Math.Max(1, Height));
             Graphics gr = Graphics.FromImage(background);
             gr.Clear(this.BackColor);
             if (topGradient == null || bottomGradient == null)
@@ -1069,7 +1069,7 @@ namespace SmoothScrollControl
                 }
                 catch
                 {
-                    topGradient = new Bitmap(Width, Height / 5);
+                    topGradient = new Bitmap(Math.Max(1, Width), Math.Max(1, Height / 5));
                 }
                 Rectangle ScreenRect = new Rectangle(0, 0, topGradient.Width, topGradient.Height);
                 Graphics _topGr = Graphics.FromImage(topGradient);
@@ -1087,7 +1087,7 @@ namespace SmoothScrollControl
                 }
                 catch 
                 {
-                    BarGradient = new Bitmap(Width, Height / 5);
+                    BarGradient = new Bitmap(Math.Max(1, Width), Math.Max(1, Height / 5));
                 }
                 using (Graphics _centerGr = Graphics.FromImage(BarGradient))
                 {
@@ -1166,8 +1166,8 @@ namespace SmoothScrollControl
             {
                 DisposeBackBuffer();
 
-                myBackBuffer = new Bitmap(this.ClientRectangle.Width,
-                                          this.ClientRectangle.Height,
+                myBackBuffer = new Bitmap(Math.Max(1, this.ClientRectangle.Width),
+                                          Math.Max(1, this.ClientRectangle.Height),
                                           System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                 myBackBufferGraphics = Graphics.FromImage(myBackBuffer);
             }
