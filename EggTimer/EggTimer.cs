@@ -187,8 +187,8 @@ namespace EggTimer
 			this.Name = "EggTimer";
 			this.Text = "EggTimer";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-			this.Deactivate += new System.EventHandler(this.GameForm_Deactivate);
-			this.Activated += new System.EventHandler(this.GameForm_Activated);
+			this.Deactivate += new System.EventHandler(this.EggTimer_Deactivate);
+			this.Activated += new System.EventHandler(this.EggTimer_Activated);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.EggTimer_Closing);
 			this.ResumeLayout(false);
 		}
@@ -333,7 +333,7 @@ namespace EggTimer
 
 			// Make sure the window is maximized
 			WindowState = FormWindowState.Maximized;
-			SystemCalls.SendKey(252);
+			SystemCalls.SendKey(SystemCalls.VK_NONAME);
 
 
 			// Get the egg rectangle
@@ -411,8 +411,7 @@ namespace EggTimer
 		private unsafe void DrawGLScene()
 		{
 			// Setup the viewport
-			Rectangle _window = ClientRectangle;
-			gl.Viewport(_window.Left, ClientRectangle.Top, ClientRectangle.Width, ClientRectangle.Height);
+			gl.Viewport(ClientRectangle.Left, ClientRectangle.Top, ClientRectangle.Width, ClientRectangle.Height);
 
 			// Setup the perspective
 			gl.MatrixMode(0x1701 /*GL_PROJECTION*/);
@@ -511,7 +510,7 @@ namespace EggTimer
 			Application.Exit();
 		}
 
-		private void GameForm_Activated(object sender, EventArgs e)
+		private void EggTimer_Activated(object sender, EventArgs e)
 		{
 			this.doRender = true;
 			// make sure the window states are what is needed
@@ -525,7 +524,7 @@ namespace EggTimer
 			}
 		}
 
-		private void GameForm_Deactivate(object sender, EventArgs e)
+		private void EggTimer_Deactivate(object sender, EventArgs e)
 		{
 			this.doRender = false;
 

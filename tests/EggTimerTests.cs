@@ -155,9 +155,9 @@ namespace Tests
 		[Test]
 		public void LosingFocusStopsDrawingAndGettingItBackResumes()
 		{
-			Call("GameForm_Deactivate");
+			Call("EggTimer_Deactivate");
 			Assert.IsFalse(Field<Timer>("updateTimer").Enabled);
-			Call("GameForm_Activated");
+			Call("EggTimer_Activated");
 			Assert.IsTrue(Field<Timer>("updateTimer").Enabled);
 			Assert.IsTrue(Field<bool>("doRender"));
 		}
