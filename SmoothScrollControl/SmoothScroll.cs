@@ -54,12 +54,12 @@ namespace SmoothScrollControl
         /// <summary>
         /// Controlls the direction of the up and down scrolling of the control
         /// </summary>
-        private int YDirection = -1;
+        private int YDirection = DIRECTION_NONE;
         /// <summary>
         /// Used to see if the direction of scrolling has changed since the last cycle
         /// DIRECTION_UP and DIRECTION_DOWN are consts, declared above.
         /// </summary>
-        private int oldDirection = -1;
+        private int oldDirection = DIRECTION_NONE;
         /// <summary>
         /// Holds the point on the screen where the user first touched the screen.
         /// </summary>
@@ -1318,7 +1318,7 @@ namespace SmoothScrollControl
 
             if (mouseDown)
             {
-                if (topPosition[5] <= (digitHeight * 4) && YDirection == 0)
+                if (topPosition[5] <= (digitHeight * 4) && YDirection == DIRECTION_UP)
                 {
                     m_number_Index++;
                     setNextNumbers();
@@ -1549,7 +1549,7 @@ namespace SmoothScrollControl
                     yChange = startClickY - e.Y;
                     YDirection = DIRECTION_UP;
                 }
-                moveYCurrent = (int)e.Y;
+                moveYCurrent = e.Y;
                 yChangeScroll = yChange;
 
                 if (oldDirection != YDirection)
