@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 
 namespace CALMENO
 {
@@ -15,7 +14,6 @@ namespace CALMENO
 	public class ImageCheckBox : Control
     {
         public delegate void _CheckChanged(object sender, bool Checked);
-        [method: MethodImpl(MethodImplOptions.Synchronized)]
         public event _CheckChanged CheckedChanged;
 
         private bool m_Checked;
